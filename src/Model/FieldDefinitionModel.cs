@@ -1,0 +1,9 @@
+namespace BRATALOR.CMS.Model
+{
+    internal class FieldDefinitionModel
+    {
+        public FieldDefinitionModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.ComponentModel;
+using System.Security.Permissions;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Caching;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data;
+using BRATALOR.SystemBase;
+
+namespace BRATALOR.CMS.PublishControls
+{
+    //This is the default called ColumnItem
+    //Usually is a display table
+    [
+    //配置在ToolBox里面显示的Icon,没有名字,没有Description
+    ToolboxData("<{0}:CCColumn runat=server></{0}:CCColumn>"),
+    ParseChildren(true),
+    PersistChildren(false)
+    ]
+    public class CCColumn : PublishControlBase
+    {
+
+        [
+        Localizable(true),
+        Category("Appearance"),
+        DefaultValue(""),
+        Bindable(true)
+        ]
+        public string Text
+        {
+            get
+            {
+                String s = (String)ViewState["Text"];
+                return((s == null) ? String.Empty : s);
+            }
+
+            set
+            {
+                ViewState["Text"] = value;
+            }
+        }
+
+        private String fieldName;
+        private DataRow dataRow;
+
+        public String FieldName
+        {
+            get
+            {
+                return fieldName;
+            }
+            set
+            {
+                fieldName = value;
+            }
+        }
+
+        public void SetDataRow(DataRow row)
+        {
+            dataRow = row;
+            Text += dataRow[FieldName] + ",";
+        }
+
+        #region OnLoad
+
+        /// <summary>Called by the ASP.NET page framework to notify server controls that use composition-based 
+        /// implementation to create any child controls they contain in preparation for posting back or rendering.
+        /// </summary>
+        protected override void CreateChildControls()
+        {
+            base.CreateChildControls();
+            this.Controls.Clear();
+
+            try
+            {
+                //Read the Data to Print it.
+                LiteralControl l = new LiteralControl(dataRow[FieldName].ToString());
+                this.Controls.Add(l);
+
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            EnsureChildControls();
+        }
+        #endregion
+    }
+}
