@@ -6,7 +6,6 @@ using BRATALOR.SystemBase;
 using System.Web.UI.HtmlControls;
 using FredCK.FCKeditorV2;
 using BRATALOR.CMS.Resource;
-using BRATALOR.SystemWebComponent.Controls;
 using BRATALOR;
 
 namespace BRATALOR.CMS.Controls

@@ -8,7 +8,7 @@ namespace BRATALOR.CMS.Controls
 {
     public class CCOptionBox : CCBase
     {
-        public override string SelectedValues
+        public string SelectedValues
         {
             get {
                 string[] selectedValues = ValueScripts.Split(ValueScripts.OPTIONBOX_SPLIT);
@@ -30,7 +30,7 @@ namespace BRATALOR.CMS.Controls
 
             set {
                 CheckBoxList cbl = (CheckBoxList)(m_ctlValue);
-                string[] selectedValues = ValueScripts.Split(",");
+                string[] selectedValues = ValueScripts.Split(value);
                 foreach(ListItem li in cbl.Items)
                 {
                     if (li.Value == selectedValues[0])

@@ -14,8 +14,16 @@ namespace BRATALOR.CMS.Controls
 	{
         RegularExpressionValidator m_ctlReValidator;
 
+        public override string Value
+        {
+            get { return ((TextBox)m_ctlValue).Text; }
+            set { ((TextBox)m_ctlValue).Text = value; }
+        }
+
 		public CCRegexValidator()
 		{
+            m_ctlValue = new TextBox();
+            m_ctlValue.ID = "txtValue";
             m_ctlReValidator = new RegularExpressionValidator();
         }
          
@@ -61,8 +69,8 @@ namespace BRATALOR.CMS.Controls
         {
             ClearChildViewState();
 
-            m_ctlReValidator.ControlToValidate = m_valueControl.ID;
-            m_ctlReValidator.ID = "REVALIDATOR_"+m_valueControl.ID;
+            m_ctlReValidator.ControlToValidate = m_ctlValue.ID;
+            m_ctlReValidator.ID = "REVALIDATOR_"+m_ctlValue.ID;
 
             m_ctlReValidator.Visible = false;
             Controls.Add(m_ctlReValidator);

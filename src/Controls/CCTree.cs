@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using BRATALOR.SystemBase;
-using BRATALOR.Utility.BaseDataObject;
 using BRATALOR.CMS.DataAccess;
 using BRATALOR.SystemWebComponent.DataAccess;
 

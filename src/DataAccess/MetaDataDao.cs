@@ -148,7 +148,7 @@ namespace BRATALOR.CMS.DataAccess
         #region 原有的Add,AddMetaData方法
         public void AddMetaData(Hashtable metaData)
         {
-            SortedList data = new SortedList();
+            SortedList data = new SortedList(metaData);
             this.dao.InsertData(data);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using BRATALOR.Utility.BaseDataObject;
 using System.Collections;
 
 

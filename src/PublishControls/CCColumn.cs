@@ -17,52 +17,21 @@ namespace BRATALOR.CMS.PublishControls
     //Usually is a display table
     [
     //配置在ToolBox里面显示的Icon,没有名字,没有Description
-    ToolboxData("<{0}:CCColumn runat=server></{0}:CCColumn>"),
     ParseChildren(true),
     PersistChildren(false)
     ]
-    public class CCColumn : PublishControlBase
+    public partial class CCColumn : PublishControlBase
     {
-
-        [
-        Localizable(true),
-        Category("Appearance"),
-        DefaultValue(""),
-        Bindable(true)
-        ]
-        public string Text
-        {
-            get
-            {
-                String s = (String)ViewState["Text"];
-                return((s == null) ? String.Empty : s);
-            }
-
-            set
-            {
-                ViewState["Text"] = value;
-            }
-        }
-
-        private String fieldName;
-        private DataRow dataRow;
-
         public String FieldName
         {
             get
             {
-                return fieldName;
+                return column;
             }
             set
             {
-                fieldName = value;
+                column = value;
             }
-        }
-
-        public void SetDataRow(DataRow row)
-        {
-            dataRow = row;
-            Text += dataRow[FieldName] + ",";
         }
 
         #region OnLoad

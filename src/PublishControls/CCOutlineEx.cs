@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Resources;
-using BRATALOR.CMS.DataObject;
 using BRATALOR.CMS.DataAccess;
 using BRATALOR.SystemBase;
 

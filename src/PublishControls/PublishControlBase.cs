@@ -25,7 +25,7 @@ namespace BRATALOR.CMS.PublishControls
 	DefaultProperty("Text"), 
 		ToolboxData("<{0}:CCColumn runat=server></{0}:CCColumn>")
 	]
-	public class CCColumn : PublishControlBase
+	public partial class CCColumn : PublishControlBase
 	{
 		private bool urlEncoded=false;
 		private bool isLink=false;
