@@ -3,12 +3,14 @@ using System.Configuration;
 namespace BRATALOR.SystemBase
 {
     /// <summary>
-    /// The settings of the hosting site: the connection string of the CMS database is the one
-    /// named "CMS" in the site's configuration file.
+    /// The settings of the hosting site, read once: the connection string of the CMS database is
+    /// the one named "CMS" in the site's configuration file.
     /// </summary>
     public class XFWebApplication
     {
         private static XFWebApplication instance = null;
+
+        private string connectionString = ConfigurationManager.ConnectionStrings["CMS"].ConnectionString;
 
         public static XFWebApplication Instance
         {
@@ -24,7 +26,7 @@ namespace BRATALOR.SystemBase
 
         public string ConnectionString
         {
-            get { return ConfigurationManager.ConnectionStrings["CMS"].ConnectionString; }
+            get { return connectionString; }
         }
     }
 }

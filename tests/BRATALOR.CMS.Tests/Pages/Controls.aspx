@@ -1,0 +1,25 @@
+<%@ Page Language="C#" ValidateRequest="false" %>
+<%@ Register TagPrefix="cc" Namespace="BRATALOR.CMS.Controls" Assembly="BRATALOR.CMS" %>
+<script runat="server">
+    protected void Page_Init(object sender, EventArgs e)
+    {
+        option.Items.Add("Y");
+        option.Items.Add("N");
+        html.Enabled = false;
+    }
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack) { option.SelectedValues = "N,Y"; html.Value = "read only"; }
+    }
+    protected void Page_PreRenderComplete(object sender, EventArgs e)
+    {
+        RegularExpressionValidator v = (RegularExpressionValidator)validator.FindControl("REVALIDATOR_txtValue");
+        result.Text = "[" + option.Value + "|" + option.SelectedValues + "|" + v.ControlToValidate + "|" + v.ValidationExpression + "]";
+    }
+</script>
+<form runat="server">
+<cc:CCOptionBox ID="option" runat="server" Title="Option" />
+<cc:CCRegexValidator ID="validator" runat="server" ValidationExpression="\d+" ErrorMessage="digits" />
+<cc:CCHtmlEditor ID="html" runat="server" Title="Body" />
+<asp:Literal ID="result" runat="server" />
+</form>
