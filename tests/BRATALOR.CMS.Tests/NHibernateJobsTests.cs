@@ -36,6 +36,15 @@ namespace BRATALOR.CMS.Tests
             });
         }
 
+        /// <summary>root, below it b (order 2) and a (order 1), below a a1: the ids of root, b, a, a1.</summary>
+        private int[] AddLookupTree(int definition)
+        {
+            int root = AddLookup(definition, 0, "root", 0);
+            int b = AddLookup(definition, root, "b", 2);
+            int a = AddLookup(definition, root, "a", 1);
+            return new[] { root, b, a, AddLookup(definition, a, "a1", 1) };
+        }
+
         private static string Dump(TreeSetItem item)
         {
             return item.Text + (item.Children.Count == 0 ? "" : "(" + string.Join(" ", item.Children.Select(Dump)) + ")");
@@ -64,10 +73,8 @@ namespace BRATALOR.CMS.Tests
         public void LookupsAreAddedReadInParentAndOrderUpdatedAndDeletedWithThoseBelow()
         {
             int definition = AddDefinition("Classification", 1);
-            int root = AddLookup(definition, 0, "root", 0);
-            int b = AddLookup(definition, root, "b", 2);
-            int a = AddLookup(definition, root, "a", 1);
-            int a1 = AddLookup(definition, a, "a1", 1);
+            int[] ids = AddLookupTree(definition);
+            int root = ids[0], b = ids[1], a = ids[2], a1 = ids[3];
             Assert.True(a > b);
 
             IList read = dao.GetFieldLookup("where FieldDefinitionID=" + definition);
@@ -90,15 +97,12 @@ namespace BRATALOR.CMS.Tests
         public void LookupTreeGoesFromTheRootDownThroughTheChildren()
         {
             int definition = AddDefinition("Subject", 1);
-            int root = AddLookup(definition, 0, "root", 0);
-            int b = AddLookup(definition, root, "b", 2);
-            int a = AddLookup(definition, root, "a", 1);
-            int a1 = AddLookup(definition, a, "a1", 1);
-            AddLookup(definition, a1, "a1x", 1);
+            int[] ids = AddLookupTree(definition);
+            AddLookup(definition, ids[3], "a1x", 1);
 
             TreeSet tree = dao.GetLookupTree("where FieldDefinitionID=" + definition);
             Assert.Equal("root(a(a1(a1x)) b)", Dump(tree.Root));
-            Assert.Equal(b.ToString(), tree.Root.Children[1].Value);
+            Assert.Equal(ids[1].ToString(), tree.Root.Children[1].Value);
             Assert.Null(dao.GetLookupTree("where FieldDefinitionID=-1"));
         }
 
