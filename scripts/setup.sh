@@ -27,6 +27,6 @@ END \$\$;
 CREATE DATABASE $PG_DATABASE OWNER $PG_USER;
 SQL
 PGPASSWORD=$PG_PASSWORD psql -q -v ON_ERROR_STOP=1 -h localhost -U $PG_USER -d $PG_DATABASE \
-    -f src/Database/CMS.sql $( [ -f example/SampleData.sql ] && echo -f example/SampleData.sql )
+    -f src/Database/CMS.sql -f example/SampleData.sql
 
 dotnet build BRATALOR.CMS.slnx -nologo -v q
