@@ -20,6 +20,7 @@ error_log /tmp/cms-nginx-error.log;
 events { }
 http {
     access_log off;
+    charset utf-8;
     server {
         listen 127.0.0.1:$SITE_PORT;
         root $PWD/example;
