@@ -15,7 +15,7 @@ namespace BRATALOR.SystemWebComponent.DataAccess
 
         /// <summary>
         /// The tree from the first channel that mWhere picks (such as " Where Code='news'") down
-        /// through its child channels; null where no channel matches.
+        /// through its child channels (all read in one query); null where no channel matches.
         /// </summary>
         public TreeSet GetResourceTreeSet(string mWhere)
         {
@@ -25,9 +25,10 @@ namespace BRATALOR.SystemWebComponent.DataAccess
                 IList roots = session.CreateQuery("from ResourceTree " + mWhere + " order by ResourceTreeID").List();
                 if (roots.Count == 0) return null;
                 ResourceTree root = (ResourceTree)roots[0];
+                IList channels = session.CreateQuery("from ResourceTree order by ResourceTreeID").List();
                 TreeSet tSet = new TreeSet("ResourceTree");
                 tSet.Root = new TreeSetItem(root.ResourceTreeID, root.Name, root.ResourceTreeID.ToString());
-                FillChildren(tSet.Root, root.ResourceTreeID);
+                FillChildren(tSet.Root, root.ResourceTreeID, channels);
                 return tSet;
             }
             finally
@@ -36,15 +37,14 @@ namespace BRATALOR.SystemWebComponent.DataAccess
             }
         }
 
-        private void FillChildren(TreeSetItem mParentItem, int mParentID)
+        private static void FillChildren(TreeSetItem mParentItem, int mParentID, IList mChannels)
         {
-            IList children = session.CreateQuery("from ResourceTree where ParentID = :parentID order by ResourceTreeID")
-                .SetInt32("parentID", mParentID).List();
-            foreach (ResourceTree child in children)
+            foreach (ResourceTree child in mChannels)
             {
+                if (child.ParentID != mParentID) continue;
                 TreeSetItem item = new TreeSetItem(child.ResourceTreeID, child.Name, child.ResourceTreeID.ToString());
                 mParentItem.AddChild(item);
-                FillChildren(item, child.ResourceTreeID);
+                FillChildren(item, child.ResourceTreeID, mChannels);
             }
         }
     }
