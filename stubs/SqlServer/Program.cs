@@ -264,6 +264,7 @@ namespace SqlServerStandIn
             MemoryStream reply = new MemoryStream();
             BinaryWriter w = new BinaryWriter(reply);
             byte doneToken = inProcedure ? TokenDoneInProc : TokenDone;
+            byte endToken = inProcedure ? TokenDoneProc : TokenDone;
             try
             {
                 using (NpgsqlCommand cmd = new NpgsqlCommand(sql, pg))
@@ -300,22 +301,18 @@ namespace SqlServerStandIn
                     {
                         w.Write((byte)0x79);
                         w.Write(0);
-                        WriteDone(w, TokenDoneProc, status, 0, Math.Max(0, affected));
                     }
-                    else
-                    {
-                        WriteDone(w, TokenDone, status, 0, Math.Max(0, affected));
-                    }
+                    WriteDone(w, endToken, status, 0, Math.Max(0, affected));
                 }
                 return reply.ToArray();
             }
             catch (PostgresException e)
             {
-                return Error(50000, 16, e.MessageText + " (" + e.SqlState + ")", inProcedure ? TokenDoneProc : TokenDone);
+                return Error(50000, 16, e.MessageText + " (" + e.SqlState + ")", endToken);
             }
             catch (Exception e) when (e is NpgsqlException || e is InvalidCastException || e is NotSupportedException || e is InvalidOperationException)
             {
-                return Error(50000, 16, e.Message, inProcedure ? TokenDoneProc : TokenDone);
+                return Error(50000, 16, e.Message, endToken);
             }
         }
 
@@ -457,8 +454,7 @@ namespace SqlServerStandIn
             {
                 case 0x26: // INTN
                 {
-                    Byte();
-                    byte[] v = Bytes(Byte());
+                    byte[] v = NullableFixedBytes();
                     switch (v.Length)
                     {
                         case 0: return null;
@@ -470,21 +466,18 @@ namespace SqlServerStandIn
                 }
                 case 0x68: // BITN
                 {
-                    Byte();
-                    byte[] v = Bytes(Byte());
+                    byte[] v = NullableFixedBytes();
                     return v.Length == 0 ? null : (object)(v[0] != 0);
                 }
                 case 0x6D: // FLTN
                 {
-                    Byte();
-                    byte[] v = Bytes(Byte());
+                    byte[] v = NullableFixedBytes();
                     if (v.Length == 0) return null;
                     return v.Length == 4 ? BitConverter.ToSingle(v, 0) : BitConverter.ToDouble(v, 0);
                 }
                 case 0x6F: // DATETIMN
                 {
-                    Byte();
-                    byte[] v = Bytes(Byte());
+                    byte[] v = NullableFixedBytes();
                     if (v.Length == 0) return null;
                     if (v.Length == 4) return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(v, 0)).AddMinutes(BitConverter.ToUInt16(v, 2));
                     return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(v, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
@@ -510,6 +503,13 @@ namespace SqlServerStandIn
                 default:
                     throw new NotSupportedException("Parameter type 0x" + type.ToString("X2") + " is not supported by the stand-in.");
             }
+        }
+
+        /// <summary>The value of INTN, BITN, FLTN or DATETIMN: its size, then its length and bytes.</summary>
+        private byte[] NullableFixedBytes()
+        {
+            Byte();
+            return Bytes(Byte());
         }
 
         private byte[] ShortLengthBytes()
