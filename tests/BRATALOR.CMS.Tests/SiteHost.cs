@@ -51,7 +51,13 @@ namespace BRATALOR.CMS.Tests
 
         public static string Get(string page, string query = "", int status = 200)
         {
-            string[] answer = Instance.Request(page, query, null).Split(new[] { '\n' }, 2);
+            return Answer(page, query, null, status);
+        }
+
+        /// <summary>The page, once its status is asserted.</summary>
+        private static string Answer(string page, string query, string form, int status)
+        {
+            string[] answer = Instance.Request(page, query, form).Split(new[] { '\n' }, 2);
             Xunit.Assert.True(answer[0] == status.ToString(), answer[1]);
             return answer[1];
         }
@@ -63,9 +69,7 @@ namespace BRATALOR.CMS.Tests
                 .Select(m => m.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(m.Groups[2].Value))).ToList();
             for (int i = 0; i < namesAndValues.Length; i += 2)
                 fields.Add(HttpUtility.UrlEncode(namesAndValues[i]) + "=" + HttpUtility.UrlEncode(namesAndValues[i + 1]));
-            string[] answer = Instance.Request(page, query, string.Join("&", fields)).Split(new[] { '\n' }, 2);
-            Xunit.Assert.True(answer[0] == "200", answer[1]);
-            return answer[1];
+            return Answer(page, query, string.Join("&", fields), 200);
         }
 
         /// <summary>The first match of pattern's group 1 after the text marker.</summary>
