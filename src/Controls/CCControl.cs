@@ -88,6 +88,7 @@ namespace BRATALOR.CMS.Controls
 		
 		protected override void OnLoad(EventArgs e)
 		{
+			base.OnLoad(e);
 			m_table=new Table();
 			m_row=new TableRow();
 			m_leftCell=new TableCell();
@@ -104,7 +105,7 @@ namespace BRATALOR.CMS.Controls
 		
 		public override bool Enabled
 		{
-			get {return m_ctlValue.Enabled;}
+			get {return base.Enabled;}
 			set 
 			{
 				base.Enabled=value;
@@ -286,6 +287,7 @@ namespace BRATALOR.CMS.Controls
 		}
 		protected void SetListControlValues(ListControl ctl,string values)
 		{
+			ctl.ClearSelection();
 			string[] items = values.Split(new string[]{";;"},StringSplitOptions.None);
 			foreach(string item in items)
 			{

@@ -61,6 +61,7 @@ namespace BRATALOR.CMS.Controls
 
         protected override void Render(HtmlTextWriter writer)
         {
+            m_table.RenderControl(writer);
             m_ctlReValidator.RenderControl(writer);
         }
 
@@ -72,7 +73,7 @@ namespace BRATALOR.CMS.Controls
             m_ctlReValidator.ControlToValidate = m_ctlValue.ID;
             m_ctlReValidator.ID = "REVALIDATOR_"+m_ctlValue.ID;
 
-            m_ctlReValidator.Visible = false;
+            m_ctlReValidator.Visible = true;
             Controls.Add(m_ctlReValidator);
         }
 
@@ -81,6 +82,13 @@ namespace BRATALOR.CMS.Controls
         {
             CreateChildControls();
             ChildControlsCreated = true;
+        }
+
+        //#CCBase
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            EnsureChildControls();
         }
 
         //#CCBase

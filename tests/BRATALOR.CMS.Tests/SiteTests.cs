@@ -45,11 +45,14 @@ namespace BRATALOR.CMS.Tests
         {
             string html = Get("Controls.aspx");
             Assert.Contains("[N|N,Y|txtValue|\\d+]", html);
-            Assert.Contains("<span>read only</span>", html);
+            Assert.Contains("<span class=\"aspNetDisabled\">read only</span>", html);
             Assert.DoesNotContain("<textarea", html);
 
-            string posted = Post("Controls.aspx", "", html, After(html, "Option", "name=\"([^\"]+)\" value=\"Y\""), "Y");
+            Assert.Contains("name=\"txtValue\"", html);
+            string posted = Post("Controls.aspx", "", html, After(html, "Option", "name=\"([^\"]+)\" value=\"Y\""), "Y", "txtValue", "123", "go", "Go");
             Assert.Contains("[Y|Y,N|txtValue|\\d+]", posted);
+            Assert.Contains(">valid", posted);
+            Assert.Contains(">invalid", Post("Controls.aspx", "", html, "txtValue", "abc", "go", "Go"));
         }
 
         [Fact]

@@ -11,6 +11,10 @@
     {
         if (!IsPostBack) { option.SelectedValues = "N,Y"; html.Value = "read only"; }
     }
+    protected void Go_Click(object sender, EventArgs e)
+    {
+        valid.Text = IsValid ? "valid" : "invalid";
+    }
     protected void Page_PreRenderComplete(object sender, EventArgs e)
     {
         RegularExpressionValidator v = (RegularExpressionValidator)validator.FindControl("REVALIDATOR_txtValue");
@@ -22,4 +26,5 @@
 <cc:CCRegexValidator ID="validator" runat="server" ValidationExpression="\d+" ErrorMessage="digits" />
 <cc:CCHtmlEditor ID="html" runat="server" Title="Body" />
 <asp:Literal ID="result" runat="server" />
+<asp:Button ID="go" runat="server" Text="Go" OnClick="Go_Click" /><asp:Literal ID="valid" runat="server" />
 </form>
