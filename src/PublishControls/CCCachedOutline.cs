@@ -12,7 +12,7 @@ using BRATALOR.SystemBase;
 namespace BRATALOR.CMS.PublishControls
 {
 	[DefaultProperty("Text"), 
-	ToolboxData("<{0}:CCCachedOutline runat=server></{0}:CCOutline>")]	
+	ToolboxData("<{0}:CCCachedOutline runat=server></{0}:CCCachedOutline>")]	
 	public class CCCachedOutline : PublishControlBase
 	{
 		#region Field
@@ -225,6 +225,7 @@ namespace BRATALOR.CMS.PublishControls
 		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
+			base.OnLoad(e);
 			// With no data set under this key, the control adds nothing at all, not even the
 			// header or footer.
 			if ( this.Context.Application[this.CacheKey]==null) return;
@@ -243,7 +244,7 @@ namespace BRATALOR.CMS.PublishControls
 			foreach( DataRow dr in ds.Tables[0].Rows )
 			{
 				CCOutlineItem tmp_item = new CCOutlineItem( 0, ListItemType.Item);
-				itemTemplate.InstantiateIn(tmp_item);
+				if ( itemTemplate!=null) itemTemplate.InstantiateIn(tmp_item);
 				SetItemColumnData(tmp_item,dr);
 				this.Controls.Add(tmp_item);			
 			}

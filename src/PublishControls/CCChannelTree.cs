@@ -23,6 +23,7 @@ namespace BRATALOR.CMS.PublishControls
         string nodeCss;
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             String sqlInfo;
             if (rootChannelID != -1)
             {

@@ -58,6 +58,7 @@ namespace BRATALOR.CMS.PublishControls
 
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             EnsureChildControls();
         }
         #endregion

@@ -224,6 +224,7 @@ namespace BRATALOR.CMS.PublishControls
         #region 初始化数据
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             DataSet ds = new DataSet();
             MetaDataDao dao = new MetaDataDao(XFWebApplication.Instance.ConnectionString);
             
@@ -239,7 +240,7 @@ namespace BRATALOR.CMS.PublishControls
             foreach (DataRow row in ds.Tables[0].Rows)
             {
                 CCOutlineItem newItem = new CCOutlineItem(0, ListItemType.Item);
-                itemTemplate.InstantiateIn(newItem);
+                if (this.itemTemplate != null) itemTemplate.InstantiateIn(newItem);
                 SetItemColumnData(newItem, row);
                 this.Controls.Add(newItem);
                 

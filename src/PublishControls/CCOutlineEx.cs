@@ -12,7 +12,7 @@ using BRATALOR.SystemBase;
 namespace BRATALOR.CMS.PublishControls
 {
 	[DefaultProperty("Text"), 
-	ToolboxData("<{0}:CCOutlineEx runat=server></{0}:CCOutline>")]	
+	ToolboxData("<{0}:CCOutlineEx runat=server></{0}:CCOutlineEx>")]	
 	public class CCOutlineEx : PublishControlBase
 	{
 		#region Field
@@ -213,6 +213,7 @@ namespace BRATALOR.CMS.PublishControls
 		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
+			base.OnLoad(e);
 			// Where and OrderBy go into the SQL text unchanged, so they must be valid SQL for
 			// TableName.
 			string tableName = this.tableName;
@@ -232,7 +233,7 @@ namespace BRATALOR.CMS.PublishControls
 			foreach( DataRow dr in ds.Tables[0].Rows )
 			{
 				CCOutlineItem tmp_item = new CCOutlineItem( 0, ListItemType.Item);
-				itemTemplate.InstantiateIn(tmp_item);
+				if ( itemTemplate!=null) itemTemplate.InstantiateIn(tmp_item);
 				SetItemColumnData(tmp_item,dr);
 				this.Controls.Add(tmp_item);			
 			}

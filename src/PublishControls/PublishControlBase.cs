@@ -17,6 +17,7 @@ namespace BRATALOR.CMS.PublishControls
         
 		protected override void OnInit(EventArgs e)
 		{
+			base.OnInit(e);
 			sessionState=(WebSessionState)Page.Session["SessionState"];
 		}
 	}
@@ -105,9 +106,10 @@ namespace BRATALOR.CMS.PublishControls
 		}
 		protected override void Render(HtmlTextWriter output) 
 		{
+			if(dataRow==null) return;
 			string value=dataRow[column].ToString();
 			//date
-			if(dateFormat !="")
+			if(dateFormat !="" && dataRow[column]!=DBNull.Value)
 			{
 				if(dateCulture !="")
 				{

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Web.UI.WebControls;
 using BRATALOR.CMS;
 using BRATALOR.CMS.Controls;
+using BRATALOR.CMS.PublishControls;
 using Xunit;
 
 namespace BRATALOR.CMS.Tests
@@ -65,6 +66,18 @@ namespace BRATALOR.CMS.Tests
             Assert.Equal("N,Y", box.SelectedValues);
             box.Value = "Y,N";
             Assert.Equal(new[] { true, true }, box.Items.Cast<ListItem>().Select(i => i.Selected));
+        }
+
+        [Fact]
+        public void ColumnWithADateFormatShowsANullDateAsEmpty()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("DocDate", typeof(System.DateTime));
+            var column = new CCColumn { Column = "DocDate", DateFormat = "yyyy-MM-dd" };
+            column.SetDataRow(table.Rows.Add(System.DBNull.Value));
+            var text = new System.IO.StringWriter();
+            column.RenderControl(new System.Web.UI.HtmlTextWriter(text));
+            Assert.Equal("", text.ToString());
         }
     }
 }
