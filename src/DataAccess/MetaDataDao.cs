@@ -179,6 +179,7 @@ namespace BRATALOR.CMS.DataAccess
             {
                 where = where + ToIdLiteral(id) + ",";
             }
+            if (metaDataIDs.Length == 0) where = "NULL,";
             where = where.Substring(0, where.Length - 1);
             this.dao.GetData(dsMetaData, "MetaDataID in (" + where + ")");
         }
